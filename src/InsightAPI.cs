@@ -58,8 +58,8 @@ namespace Telnedex.Insight.Interop {
     }
 
     public CultureInfo UICulture {
-      get { return InsightProgress.UICulture; }
-      set { InsightProgress.UICulture = value; }
+      get { return SpdqProgress.UICulture; }
+      set { SpdqProgress.UICulture = value; }
     }
     #endregion
 
@@ -104,7 +104,7 @@ namespace Telnedex.Insight.Interop {
 
       // Forces the static constructor to run so the progress callbacks are registered before any
       // command is sent.
-      InsightProgress.ForceInit();
+      SpdqProgress.ForceInit();
 
       vars = new InsightVars();
       stl = new InsightSTL();

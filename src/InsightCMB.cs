@@ -121,6 +121,7 @@ namespace Telnedex.Insight.Interop {
         (APIDelegates.GetCmbInfoDelegate)InsightInterop.getCmbInfo, args);
 
       // Get results
+      ptrPackStr = (IntPtr)args[1];
       sliceHeight = (double)args[12];
       majorVersion = (int)args[13];
       minorVersion = (int)args[14];

@@ -1,0 +1,4 @@
+namespace Telnedex.Insight.Interop {
+  public interface IInsightVars {
+  }
+}

@@ -1,0 +1,6 @@
+namespace Telnedex.Units {
+  public enum UnitSystems {
+    Metric,
+    Imperial
+  }
+}
