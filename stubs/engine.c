@@ -125,13 +125,16 @@ static void rotate_stl(const char *command, const char *axis, double degrees) {
   }
 }
 
+static FILE *open_file(const char *command, const char *path) {
+  FILE *file = fopen(path, "r");
+  if(file == NULL) fail(command, "%s:%d: couldn't open file (%s)", __FILE__, __LINE__, path);
+  return file;
+}
+
 static void add_cmb(const char *command, const char *id, const char *path) {
   char message[ERR_SIZE], line[ERR_SIZE];
-  FILE *file = fopen(path, "r");
-  if(file == NULL) {
-    fail(command, "%s:%d: couldn't open file (%s)", __FILE__, __LINE__, path);
-    return;
-  }
+  FILE *file = open_file(command, path);
+  if(file == NULL) return;
   fclose(file);
   snprintf(message, sizeof message, "Adding %s", path);
   for(int percentage = 25; percentage <= 100; percentage += 25) {
@@ -240,11 +243,8 @@ void getCmbInfo(const char *path, void **packString, char *comment, char *machin
   *majorVersion = *minorVersion = *numContour = *numPts = *numLayers = 0;
   *errCode = 1;
   snprintf(command, sizeof command, "getCmbInfo %s", path);
-  FILE *file = fopen(path, "r");
-  if(file == NULL) {
-    fail(command, "%s:%d: couldn't open file (%s)", __FILE__, __LINE__, path);
-    return;
-  }
+  FILE *file = open_file(command, path);
+  if(file == NULL) return;
   size_t packLength = 0, packSize = 4096;
   char *pack = malloc(packSize);
   pack[0] = '\0';

@@ -14,9 +14,12 @@ namespace Telnedex.Extensions {
     /// </summary>
     public static void ValidateParam(object obj, string methodName, string paramName, float value) {
       foreach(ParameterInfo parameter in obj.GetType().GetMethod(methodName).GetParameters()) {
+        if(parameter.Name != paramName) {
+          continue;
+        }
         FloatParameterValidatorAttribute validator =
           parameter.GetCustomAttribute<FloatParameterValidatorAttribute>();
-        if(parameter.Name == paramName && validator != null && !validator.IsValid(value)) {
+        if(validator != null && !validator.IsValid(value)) {
           throw new ArgumentOutOfRangeException(paramName, value, string.Format(
             "Must lie in {0}{1}, {2}{3}.", validator.MinInclusive ? "[" : "(", validator.Min,
             validator.Max, validator.MaxInclusive ? "]" : ")"));
