@@ -122,8 +122,8 @@ namespace Telnedex.Insight.Interop {
     }
 
     ~InsightAPI() {
-      // An engine that has hit a fatal error is not called again. Otherwise each engine is cleaned
-      // up before it exits.
+      // An engine that has hit a fatal error is not called again. Otherwise the Insight and Spdq
+      // engines are cleaned up before they exit; the Admin engine has no exit entry point.
       if(!InsightInvoker.Instance.FatalError) {
         InteropHelper.InsightShutdown();
         InsightInterop.insightExit();

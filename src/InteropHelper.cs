@@ -41,6 +41,7 @@ namespace Telnedex.Insight.Interop {
     }
 
     internal static string DoSpdqCommand(string command) {
+      SpdqProgress.ClearInterrupt();
       StringBuilder ret = new StringBuilder(200);
       SpdqInvoker.Instance.Invoke(
         (APIDelegates.CommandResultDelegate)SpdqInterop.doSpdqCmd,

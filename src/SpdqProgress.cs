@@ -35,9 +35,13 @@ namespace Telnedex.Insight.Interop {
 
     // Requests that a pending Spdq operation be interrupted.
     public static void SetInterrupt() {
-      // There is no reset in this class, so once set the flag stays true and every later interrupt
-      // query returns true.
+      // The flag holds until the next Spdq operation starts, which clears it.
       interrupt = true;
+    }
+
+    // Called as each Spdq operation starts, so an earlier interrupt does not stop it.
+    internal static void ClearInterrupt() {
+      interrupt = false;
     }
 
     /// <summary>

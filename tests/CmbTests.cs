@@ -11,11 +11,12 @@ namespace Telnedex.Insight.Interop.Tests {
       Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../stubs/sample.cmb"));
 
     [Fact]
-    public void AddCmbReportsProgressUntilInterrupted() {
+    public void AddCmbReportsProgressAndStopsOnlyTheInterruptedOperation() {
       IInsightCMB cmb = InsightAPI.API.CMB;
       string relativePath = Path.GetRelativePath(Environment.CurrentDirectory, samplePath);
       List<InsightProgressChangedEventArgs> reports = new List<InsightProgressChangedEventArgs>();
       EventHandler<InsightProgressChangedEventArgs> handler = (sender, e) => reports.Add(e);
+      EventHandler<InsightProgressChangedEventArgs> cancel = (sender, e) => SpdqProgress.SetInterrupt();
       SpdqProgress.SpdqProgressChanged += handler;
       try {
         cmb.AddCmb(relativePath.Replace('/', '\\'), 7);
@@ -24,11 +25,16 @@ namespace Telnedex.Insight.Interop.Tests {
         Assert.All(reports, e => Assert.Equal(JobOperations.Spdq, e.Operation));
         Assert.Contains(relativePath, reports[0].Message);
 
-        SpdqProgress.SetInterrupt();
+        SpdqProgress.SpdqProgressChanged += cancel;
         UnmErrorMsgException error = Assert.Throws<UnmErrorMsgException>(() => cmb.AddCmb(samplePath, 8));
         Assert.Equal("AddCmb interrupted", error.Message);
+        SpdqProgress.SpdqProgressChanged -= cancel;
+
+        cmb.AddCmb(samplePath, 9);
+        Assert.Contains("9 " + samplePath, InteropHelper.GetSpdqString("cmbs").Split('\n'));
       } finally {
         SpdqProgress.SpdqProgressChanged -= handler;
+        SpdqProgress.SpdqProgressChanged -= cancel;
       }
     }
 
