@@ -60,10 +60,10 @@ namespace Telnedex.Insight.Interop {
       StringBuilder stbMachineType = new StringBuilder(100);
       StringBuilder stbPartMaterial = new StringBuilder(100);
       StringBuilder stbPartTip = new StringBuilder(100);
-      StringBuilder stbPartTipLable = new StringBuilder(100);
+      StringBuilder stbPartTipLabel = new StringBuilder(100);
       StringBuilder stbSupportMaterial = new StringBuilder(100);
       StringBuilder stbSupportTip = new StringBuilder(100);
-      StringBuilder stbSupportTipLable = new StringBuilder(100);
+      StringBuilder stbSupportTipLabel = new StringBuilder(100);
       StringBuilder stbBuildVersion = new StringBuilder(100);
       StringBuilder stbBuildMode = new StringBuilder(100);
       StringBuilder stbPartBuildStyle = new StringBuilder(100);
@@ -113,7 +113,7 @@ namespace Telnedex.Insight.Interop {
         , null // 25
         , stbColor // 26
         , xShrink, yShrink, zShrink, xShift, yShift, zShift // 27-32
-        , stbPartTipLable, stbSupportTipLable // 33-34
+        , stbPartTipLabel, stbSupportTipLabel // 33-34
         , null // 35
       };
       // Outputs come back through args; the typed locals above are not updated by the call.
@@ -181,8 +181,8 @@ namespace Telnedex.Insight.Interop {
       partBuildStyle = stbPartBuildStyle.ToString();
       guid = stbGuid.ToString();
       color = stbColor.ToString();
-      partTipLabel = stbPartTipLable.ToString();
-      supportTipLabel = stbSupportTipLable.ToString();
+      partTipLabel = stbPartTipLabel.ToString();
+      supportTipLabel = stbSupportTipLabel.ToString();
 
       // Free pointers
       Marshal.FreeBSTR(ptrPackStr);
