@@ -21,8 +21,7 @@ namespace Telnedex.Insight.Interop {
     public static InteropBadResultException Create(string command, string cmdResult) {
       // Gives messages like "<bad result text> [cmd], <result text>=[reply]". Brackets make an
       // empty reply visible.
-      string msg = "{0} [{1}], {2}=[{3}]"; // format string
-      string message = string.Format(msg,
+      string message = string.Format("{0} [{1}], {2}=[{3}]",
         Resource.Exception_InteropBadResult, command,
         Resource.Exception_Result, cmdResult);
       return new InteropBadResultException(message, command, cmdResult);
